@@ -1,0 +1,13 @@
+using System;
+
+public class Nullable
+{
+	
+	
+	/// <summary>
+	/// Lets an instance be tested directly as a condition; null gives false.
+	/// </summary>
+	public static implicit operator bool(Nullable o){
+		return o != null;
+	}
+}
