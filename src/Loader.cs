@@ -29,7 +29,7 @@ public class Loader : MonoBehaviour {
 		
 		EtceteraAndroid.showProgressDialog("Loading", "please wait...");
 		
-		Application.LoadLevelAsync("DinosFinal");
+		StartCoroutine("CheckVersion");
 		
 	}
 	

@@ -108,11 +108,11 @@ public class PositionManager : MonoBehaviour {
                 activeTransform.Rotate(Vector3.forward *  Time.deltaTime * 5);
                 break;
             case"RotateUp":
-                Debug.Log ("Rotate left");
+                Debug.Log ("Rotate Up");
                 activeTransform.Rotate(Vector3.right *  - Time.deltaTime * 5);
                 break;
             case"RotateDown":
-                Debug.Log ("Rotate left");
+                Debug.Log ("Rotate Down");
                 activeTransform.Rotate(Vector3.right *  Time.deltaTime * 5);
                 break;
             }

@@ -91,6 +91,8 @@ public class Tutorial : MonoBehaviour
 			{
 				circleScales[i] = circles[i].transform.localScale;
 			}
+			
+			isInited = true;
 		}
 		
 		// Timeline in seconds: bg at 0, rock at 0.8, circles 0-1 at 2.8 and 3.0, dino at 4.2,

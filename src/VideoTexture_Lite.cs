@@ -119,6 +119,7 @@ public class VideoTexture_Lite : MonoBehaviour
 		if(index >= lastFrame){
 			pm.activeTracker.Show3DContent ();
 			Stop();
+			return;
 		}
 		
 		//Change texture if diff from last frame
