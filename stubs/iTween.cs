@@ -15,7 +15,7 @@ public class iTween : MonoBehaviour
 	
 	float time, delay, elapsed;
 	
-	bool isStarted;
+	bool isStarted, isRunning;
 	
 	Vector3 from, to;
 	
@@ -62,18 +62,28 @@ public class iTween : MonoBehaviour
 	
 	public static void Stop(GameObject target, bool includeChildren)
 	{
+		End(target, null, includeChildren);
+	}
+	
+	/// <summary>
+	/// Ends the object's tweens, of one kind only if kind is given; with the kind, only those that
+	/// run already: a tween that starts to run ends the one it takes over from.
+	/// </summary>
+	static void End(GameObject target, string kind, bool includeChildren)
+	{
 		foreach(Component component in target.components.ToArray())
 		{
-			if(component is iTween)
+			iTween tween = component as iTween;
+			if(tween != null && (kind == null || tween.kind == kind && tween.isRunning))
 			{
-				Destroy(component);
+				Destroy(tween);
 			}
 		}
 		if(includeChildren)
 		{
 			foreach(Transform child in target.transform.children)
 			{
-				Stop(child.gameObject, true);
+				End(child.gameObject, kind, true);
 			}
 		}
 	}
@@ -138,6 +148,11 @@ public class iTween : MonoBehaviour
 		if(elapsed < delay)
 		{
 			return;
+		}
+		if(!isRunning)
+		{
+			End(gameObject, kind, false);
+			isRunning = true;
 		}
 		if(!isStarted)
 		{
