@@ -131,16 +131,14 @@ namespace UnityEngine
 		
 		internal byte[] Encode(SKEncodedImageFormat format, int quality)
 		{
-			using(SKBitmap bitmap = new SKBitmap(width, height))
+			SKColor[] colors = new SKColor[width * height];
+			for(int i = 0; i < colors.Length; i++)
 			{
-				for(int y = 0; y < height; y++)
-				{
-					for(int x = 0; x < width; x++)
-					{
-						Color c = pixels[(height - 1 - y) * width + x];
-						bitmap.SetPixel(x, y, new SKColor(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a)));
-					}
-				}
+				Color c = pixels[(height - 1 - i / width) * width + i % width];
+				colors[i] = new SKColor(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
+			}
+			using(SKBitmap bitmap = new SKBitmap(width, height) { Pixels = colors })
+			{
 				using(SKData data = bitmap.Encode(format, quality))
 				{
 					return data.ToArray();
@@ -153,13 +151,11 @@ namespace UnityEngine
 			using(SKBitmap bitmap = SKBitmap.Decode(png))
 			{
 				Texture2D texture = new Texture2D(bitmap.Width, bitmap.Height, TextureFormat.RGB24, false) { name = name };
-				for(int y = 0; y < bitmap.Height; y++)
+				SKColor[] colors = bitmap.Pixels;
+				for(int i = 0; i < colors.Length; i++)
 				{
-					for(int x = 0; x < bitmap.Width; x++)
-					{
-						SKColor c = bitmap.GetPixel(x, bitmap.Height - 1 - y);
-						texture.pixels[y * bitmap.Width + x] = new Color(c.Red / 255f, c.Green / 255f, c.Blue / 255f, c.Alpha / 255f);
-					}
+					SKColor c = colors[(bitmap.Height - 1 - i / bitmap.Width) * bitmap.Width + i % bitmap.Width];
+					texture.pixels[i] = new Color(c.Red / 255f, c.Green / 255f, c.Blue / 255f, c.Alpha / 255f);
 				}
 				return texture;
 			}
