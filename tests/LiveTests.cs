@@ -20,16 +20,19 @@ public class LiveTests : SceneTest
 		Assert.Equal(new Vector3(0.5f, 0, 0.25f), scene.dino.transform.localPosition);
 		Assert.False(scene.dino.active);
 		
-		// At 2 frames a second each half second is a frame; the audio starts in step with frame 0.
+		// At 2 frames a second each half second is a frame; the audio starts with frame 0.
 		FrameLoop.Step(0.5f);
 		Assert.Equal("VidTex0001", scene.video.renderer.material.mainTexture.name);
 		Assert.True(scene.video.audio.isPlaying);
-		Assert.Equal(0f, scene.video.audio.time);
 		FrameLoop.Step(0.5f);
 		Assert.Equal("VidTex0002", scene.video.renderer.material.mainTexture.name);
+		
+		// A click replays from frame 0, with the audio put back in step.
+		scene.video.audio.time = 9;
 		Input.PressMouseButton(0);
 		FrameLoop.Step(0.5f);
 		Assert.Equal("VidTex0001", scene.video.renderer.material.mainTexture.name);
+		Assert.Equal(0f, scene.video.audio.time);
 		
 		Assert.True(FrameLoop.RunUntil(() => scene.dino.active, 3, 0.5f));
 		Assert.True(scene.tracker.anim.isPlaying);
