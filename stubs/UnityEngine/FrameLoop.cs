@@ -44,7 +44,7 @@ namespace UnityEngine
 			{
 				foreach(Component component in o.components)
 				{
-					if(o.active && component is MonoBehaviour)
+					if(component is MonoBehaviour)
 					{
 						behaviours.Add((MonoBehaviour)component);
 					}
