@@ -114,10 +114,8 @@ namespace UnityEngine
 			foreach(GameObject o in GameObject.all.ToArray())
 			{
 				o.SendMessage("OnApplicationQuit");
-				Object.Destroy(o);
 			}
-			coroutines.Clear();
-			invokes.Clear();
+			EndScene();
 			scenes.Clear();
 			Application.loadedLevelName = null;
 			Application.quitRequested = false;
@@ -146,10 +144,9 @@ namespace UnityEngine
 		}
 		
 		/// <summary>
-		/// Ends the current scene's objects with their coroutines and invokes, then sets up the
-		/// named scene.
+		/// Ends the current scene's objects with their coroutines and invokes.
 		/// </summary>
-		internal static void LoadLevel(string name)
+		static void EndScene()
 		{
 			foreach(GameObject o in GameObject.all.ToArray())
 			{
@@ -157,6 +154,14 @@ namespace UnityEngine
 			}
 			coroutines.Clear();
 			invokes.Clear();
+		}
+		
+		/// <summary>
+		/// Ends the current scene, then sets up the named one.
+		/// </summary>
+		internal static void LoadLevel(string name)
+		{
+			EndScene();
 			Application.loadedLevelName = name;
 			Action setUp;
 			if(scenes.TryGetValue(name, out setUp))
