@@ -65,8 +65,8 @@ public class Loader : MonoBehaviour {
 				}
 				else
 				{
-					// The new version is saved before the download finishes.
-					PlayerPrefs.SetFloat("positionversion", int.Parse(www.text));
+					// The new version is saved once its positions are downloaded.
+					serverVersion = int.Parse(www.text);
 					StartCoroutine("DownloadPositions");
 				}
 			}
@@ -87,8 +87,8 @@ public class Loader : MonoBehaviour {
 					LoadScene ();
 				}
 				else if(int.Parse(www.text) != 1){
+					serverVersion = float.Parse(www.text);
 					StartCoroutine("DownloadPositions");
-					PlayerPrefs.SetFloat("positionversion", float.Parse(www.text));
 				}
 				else
 				{
@@ -101,6 +101,7 @@ public class Loader : MonoBehaviour {
 	}
 	
 	WWW poswww;
+	float serverVersion;
 	IEnumerator DownloadPositions(){
 		Debug.Log("DOWNLOADING");
 		
@@ -121,6 +122,7 @@ public class Loader : MonoBehaviour {
 			sw.Write(poswww.text);
 			sw.Flush();
 			sw.Close ();
+			PlayerPrefs.SetFloat("positionversion", serverVersion);
 			LoadScene();
 			
 		}

@@ -4,6 +4,11 @@ using UnityEngine;
 
 public class UpdateScenePositions : MonoBehaviour
 {
+	/// <summary>
+	/// The server's version, stored once its positions are downloaded.
+	/// </summary>
+	float serverVersion;
+	
 	void Start ()
 	{
 		StartCoroutine ("CheckVersion");
@@ -29,7 +34,7 @@ public class UpdateScenePositions : MonoBehaviour
 					if(int.Parse (www.text) == PlayerPrefs.GetFloat ("positionversion")){
 						LoadPositions ();
 					} else {
-						PlayerPrefs.SetFloat("positionversion",int.Parse (www.text));
+						serverVersion = int.Parse (www.text);
 						StartCoroutine("DownloadPositions");
 					}
 				}
@@ -50,8 +55,8 @@ public class UpdateScenePositions : MonoBehaviour
 						PlayerPrefs.SetFloat("positionversion",1);
 						LoadPositions ();
 					} else {
+						serverVersion = float.Parse (www.text);
 						StartCoroutine("DownloadPositions");
-						PlayerPrefs.SetFloat("positionversion",float.Parse (www.text));
 					}
 				}
 			}
@@ -71,6 +76,7 @@ public class UpdateScenePositions : MonoBehaviour
 			sw.Write (poswww.text);
 			sw.Flush ();
 			sw.Close ();
+			PlayerPrefs.SetFloat("positionversion",serverVersion);
 			LoadPositions ();
 		}
 	}

@@ -5,6 +5,23 @@ using Xunit;
 
 public class LoaderTests : SceneTest
 {
+	/// <summary>
+	/// The loader checks the site's version, UpdateScenePositions the tour's. Both end by loading the
+	/// placements, the loader through the live scene's manager.
+	/// </summary>
+	void CheckVersion(string site)
+	{
+		if(site == "site")
+		{
+			StartLoaderAndAnswerOk();
+		}
+		else
+		{
+			new GameObject("Tour").AddComponent<UpdateScenePositions>();
+		}
+		Assert.True(FrameLoop.RunUntil(() => Printed.Contains("File "), 5));
+	}
+	
 	void StartLoaderAndAnswerOk()
 	{
 		Scenes.LoaderScene();
@@ -30,8 +47,7 @@ public class LoaderTests : SceneTest
 	}
 	
 	/// <summary>
-	/// The loader checks the site's version, UpdateScenePositions the tour's; stored 0 means none
-	/// was stored, served null that the check fails.
+	/// Stored 0 means none was stored, served null that the check fails.
 	/// </summary>
 	[Theory]
 	[InlineData("site", 0, "1", false, 1)]
@@ -60,22 +76,30 @@ public class LoaderTests : SceneTest
 			files["/markers/" + site + "/checkpos.php"] = served;
 		}
 		Serve(files);
-		if(site == "site")
-		{
-			StartLoaderAndAnswerOk();
-		}
-		else
-		{
-			new GameObject("Tour").AddComponent<UpdateScenePositions>();
-		}
-		
-		// Both end by loading the placements, the loader through the live scene's manager.
-		Assert.True(FrameLoop.RunUntil(() => Printed.Contains("File "), 5));
+		CheckVersion(site);
 		Assert.Equal(site == "site", Application.loadedLevelName == "DinosFinal");
 		Assert.Equal(downloads, File.Exists(Path.Combine(data, "scenejson.txt")));
 		Assert.Equal(downloads, Printed.Contains("File exists in"));
 		Assert.Equal(kept, PlayerPrefs.GetFloat("positionversion"));
 		Assert.Equal(kept > 0, PlayerPrefs.HasKey("positionversion"));
+	}
+	
+	[Theory]
+	[InlineData("site", 0)]
+	[InlineData("site", 2)]
+	[InlineData("tour", 0)]
+	[InlineData("tour", 2)]
+	public void AFailedDownloadKeepsTheStoredVersion(string site, float stored)
+	{
+		if(stored > 0)
+		{
+			PlayerPrefs.SetFloat("positionversion", stored);
+		}
+		Serve(new Dictionary<string, string> { { "/markers/" + site + "/checkpos.php", "3" } });
+		CheckVersion(site);
+		Assert.Contains("/markers/" + site + "/scenejson.txt", requested);
+		Assert.Equal(stored, PlayerPrefs.GetFloat("positionversion"));
+		Assert.Equal(stored > 0, PlayerPrefs.HasKey("positionversion"));
 	}
 	
 	[Fact]
