@@ -53,6 +53,7 @@ public class PositionManager : MonoBehaviour {
             Debug.Log("File doesn't exist");
         }
         jRootObject = new JSONObject (reader.ReadToEnd());
+        reader.Close();
         // Everything below reads and writes the "dinos" array, but saving prints the whole root so
         // other top-level keys survive.
         jObject = jRootObject["dinos"];

@@ -58,6 +58,7 @@ public class PositionManagerLive : MonoBehaviour {
             Debug.Log("File doesn't exist");
         }
         jRootObject = new JSONObject (reader.ReadToEnd());
+        reader.Close();
         jObject = jRootObject["dinos"];
     }
     

@@ -97,6 +97,7 @@ public class UpdateScenePositions : MonoBehaviour
 			Debug.Log (textAsset.ToString ());
 			Debug.Log ("File doesn't exist");
 		}
+		textReader.Close ();
 	}
 	
 	void Update(){

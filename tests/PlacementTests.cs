@@ -47,6 +47,14 @@ public class PlacementTests : SceneTest
 		FrameLoop.Step(seconds);
 	}
 	
+	/// <summary>
+	/// True while this process holds the file open.
+	/// </summary>
+	static bool IsOpen(string file)
+	{
+		return new DirectoryInfo("/proc/self/fd").GetFiles().Any(fd => fd.LinkTarget == file);
+	}
+	
 	static float Stored(string file, int entry, string field)
 	{
 		return JsonNode.Parse(File.ReadAllText(file))["dinos"][entry][field].GetValue<float>();
@@ -105,6 +113,7 @@ public class PlacementTests : SceneTest
 	public void SavingBacksUpThePreviousPlacementsAndRewritesTheActiveEntry()
 	{
 		string saved = Path.Combine(data, "scenejson.txt");
+		Assert.False(IsOpen(saved));
 		Hold("Right", 1);
 		pm.SaveContent();
 		Assert.Equal(1f, Stored(Directory.GetFiles(data, "scenejson_backup_*.txt").Single(), 1, "x"));
