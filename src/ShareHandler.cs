@@ -179,6 +179,8 @@ public MapView mapView;
 		// a height of 1280, giving a width of 1280 * 0.5625 = 720.
 		float ratio = (float)Screen.width/(float)Screen.height;
 		previewTexture.transform.localScale =  new Vector3(screenheight*ratio, screenheight, 1f);
+		// The previous capture's texture is freed as this one takes its place.
+		Destroy(previewTexture.mainTexture);
 		previewTexture.mainTexture = tex;
 		
 		var bytes = tex.EncodeToPNG();

@@ -72,6 +72,12 @@ public class ShareTests : SceneTest
 		Run(1.5f);
 		Assert.Equal(-300, Y(scene.share.confirmContainer));
 		Assert.Equal(4000, Y(preview.gameObject));
+		
+		// The next snapshot frees the texture of this one.
+		Texture first = preview.mainTexture;
+		scene.share.CreateSnapshot();
+		FrameLoop.Step(Frame);
+		Assert.False(first);
 	}
 	
 	[Theory]
