@@ -302,29 +302,7 @@ public MapView mapView;
 			//Check Internet availability
 			if(Application.internetReachability != NetworkReachability.NotReachable)
 			{
-				// The loop blocks until the ping finishes.
-				Ping ping = new Ping("8.8.8.8");
-				
-				while(!ping.isDone){
-					
-					Debug.Log("NOT DONE YET");
-					
-				}
-				
-				// Ping.time stays -1 when no reply arrived.
-				if(ping.time > -1)
-				{
-					iTween.MoveTo(confirmContainer, iTween.Hash("y", -300, "islocal", true, "easetype", iTween.EaseType.easeInExpo, "time", 0.5f));
-					iTween.MoveTo(shareContainer, iTween.Hash("y", 0, "islocal", true));	
-					
-					TwitterAndroid.init( "YOUR_TWITTER_CONSUMER_KEY", "YOUR_TWITTER_CONSUMER_SECRET" );
-				}
-				else
-				{
-					EtceteraAndroid.showAlert("Warning", "Your Internet connection appears to be down. You won't be able to use Facebook or Twitter sharing. Please try again when you have an active cellular data or Wifi connection!", "OK");
-					CancelSnapshot();
-				}
-				
+				StartCoroutine(CheckInternet());
 			}
 			else	
 			{
@@ -339,6 +317,37 @@ public MapView mapView;
 		}
 		else if(positiveButton == "No" || positiveButton == "Cancel")
 		{
+			CancelSnapshot();
+		}
+	}
+	
+	/// <summary>
+	/// Waits a frame at a time for the ping. A ping with no reply never finishes, so the wait ends
+	/// after 2 seconds.
+	/// </summary>
+	IEnumerator CheckInternet()
+	{
+		Ping ping = new Ping("8.8.8.8");
+		
+		float waited = 0;
+		while(!ping.isDone && waited < 2f){
+			
+			Debug.Log("NOT DONE YET");
+			waited += Time.deltaTime;
+			yield return null;
+		}
+		
+		// Ping.time stays -1 when no reply arrived.
+		if(ping.time > -1)
+		{
+			iTween.MoveTo(confirmContainer, iTween.Hash("y", -300, "islocal", true, "easetype", iTween.EaseType.easeInExpo, "time", 0.5f));
+			iTween.MoveTo(shareContainer, iTween.Hash("y", 0, "islocal", true));	
+			
+			TwitterAndroid.init( "YOUR_TWITTER_CONSUMER_KEY", "YOUR_TWITTER_CONSUMER_SECRET" );
+		}
+		else
+		{
+			EtceteraAndroid.showAlert("Warning", "Your Internet connection appears to be down. You won't be able to use Facebook or Twitter sharing. Please try again when you have an active cellular data or Wifi connection!", "OK");
 			CancelSnapshot();
 		}
 	}

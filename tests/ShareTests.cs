@@ -39,6 +39,7 @@ public class ShareTests : SceneTest
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		KeepSnapshot();
 		EtceteraAndroidManager.alertButtonClicked("Yes");
+		Run(1.5f);
 	}
 	
 	[Theory]
@@ -90,7 +91,9 @@ public class ShareTests : SceneTest
 		Environment.SetEnvironmentVariable("PING_ADDRESS", pingAddress);
 		KeepSnapshot();
 		EtceteraAndroidManager.alertButtonClicked("Yes");
-		Run(1.5f);
+		// Online, the answer waits for the ping over the next frames; no reply ends it in 2 seconds.
+		Assert.Equal(!reachable, Printed.Contains(shown));
+		Run(3);
 		Assert.Contains(shown, Printed);
 		bool online = reachable && pingAddress == null;
 		Assert.Equal(online ? 0 : -600, Y(share.shareContainer));

@@ -93,14 +93,14 @@ namespace UnityEngine
 		
 		/// <summary>
 		/// Runs frames of deltaTime until done() holds or the given seconds of game time have passed;
-		/// while a WWW request is open, each frame also takes its time on the clock, so that the
-		/// request's reply is not outrun. Returns done().
+		/// while a WWW request or a ping is open, each frame also takes its time on the clock, so that
+		/// the reply is not outrun. Returns done().
 		/// </summary>
 		public static bool RunUntil(Func<bool> done, float seconds, float deltaTime = 1f / 30f)
 		{
 			for(float time = 0; time < seconds && !done(); time += deltaTime)
 			{
-				if(WWW.open > 0)
+				if(WWW.open > 0 || Ping.open > 0)
 				{
 					Thread.Sleep((int)(deltaTime * 1000));
 				}

@@ -66,16 +66,27 @@ namespace UnityEngine
 	}
 	
 	/// <summary>
-	/// Pings the address that PING_ADDRESS names and waits up to a second for the reply; time is the
-	/// round trip in milliseconds, or -1 when no reply came.
+	/// Pings the address that PING_ADDRESS names in the background, as on a device. isDone turns true
+	/// when the reply comes, and time is then the round trip in milliseconds; with no reply within a
+	/// second, isDone stays false and time -1, as Unity's Ping never finishes without one.
 	/// </summary>
 	public class Ping
 	{
-		public bool isDone { get { return true; } }
+		internal static int open;
+		
+		volatile bool done;
+		
+		public bool isDone { get { return done; } }
 		
 		public int time = -1;
 		
 		public Ping(string address)
+		{
+			Interlocked.Increment(ref open);
+			Task.Run(() => Send());
+		}
+		
+		void Send()
 		{
 			try
 			{
@@ -83,11 +94,13 @@ namespace UnityEngine
 				if(reply.Status == IPStatus.Success)
 				{
 					time = (int)reply.RoundtripTime;
+					done = true;
 				}
 			}
 			catch(PingException)
 			{
 			}
+			Interlocked.Decrement(ref open);
 		}
 	}
 }
