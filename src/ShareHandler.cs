@@ -482,7 +482,7 @@ public MapView mapView;
 	{
 		EtceteraAndroid.showProgressDialog("Logging in to Twitter", "");
 		
-		// Screens over 1536 on either side also produce the half-size JPG.
+		// Screens over 1536 on either side produce the half-size JPG, which is then sent.
 		if(Screen.width > 1536 || Screen.height > 1536)
 		{
 			//Workaround for jpgencoder rotate bug
@@ -532,6 +532,9 @@ public MapView mapView;
 		EtceteraAndroid.showProgressDialog("Posting photo...", "");
 		
 		string screenshotPath = Application.persistentDataPath + "/" + tempName;
+		// Large screens send the half-size JPG that ShareOnTwitter wrote.
+		if(Screen.width > 1536 || Screen.height > 1536)
+			screenshotPath = Application.persistentDataPath + "/dinoisland.jpg";
 		
 		byte[] bytes = System.IO.File.ReadAllBytes(screenshotPath);
 		
