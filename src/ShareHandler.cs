@@ -177,7 +177,7 @@ public MapView mapView;
 		Debug.Log(Screen.height);
 		// Keeps the screen's aspect at the virtual height. For example, a 1080x1920 screen maps to
 		// a height of 1280, giving a width of 1280 * 0.5625 = 720.
-		float ratio = (float)Screen.width/(float)Screen.height;
+		float ratio = (float)Screen.width/Screen.height;
 		previewTexture.transform.localScale =  new Vector3(screenheight*ratio, screenheight, 1f);
 		// The previous capture's texture is freed as this one takes its place.
 		Destroy(previewTexture.mainTexture);
@@ -228,7 +228,7 @@ public MapView mapView;
 	{
 		iTween.MoveTo(confirmContainer, iTween.Hash("y", -300, "islocal", true, "easetype", iTween.EaseType.easeInExpo, "time", 0.5f));
 		// Slides the preview 4000 units up, off screen, and the confirm bar down to -300.
-		iTween.MoveTo(previewTexture.gameObject, iTween.Hash("y", 0+ 4000, "islocal", true, "time", 0.7f, "easetype", iTween.EaseType.easeInExpo));
+		iTween.MoveTo(previewTexture.gameObject, iTween.Hash("y", 4000, "islocal", true, "time", 0.7f, "easetype", iTween.EaseType.easeInExpo));
 		NGUITools.SetActive(snapshotButton, true);
 		
 		NGUITools.SetActive(warningMessage, true);
@@ -249,7 +249,7 @@ public MapView mapView;
 	/// example, 2048x1536 becomes 1024x768. The source is the preview texture, created at screen
 	/// size.
 	/// </summary>
-	System.Collections.IEnumerator GenerateJPG()
+	IEnumerator GenerateJPG()
 	{
 		Texture2D newScreenshot = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, true);
 		newScreenshot.SetPixels((previewTexture.mainTexture as Texture2D).GetPixels());
@@ -561,7 +561,7 @@ public MapView mapView;
 	
 	public void CancelShare()
 	{
-		iTween.MoveTo(shareContainer, iTween.Hash("y", 0 - 600, "islocal", true, "easetype", iTween.EaseType.easeInExpo));
+		iTween.MoveTo(shareContainer, iTween.Hash("y", -600, "islocal", true, "easetype", iTween.EaseType.easeInExpo));
 		
 		CancelSnapshot();
 	}
@@ -573,19 +573,19 @@ public MapView mapView;
 		
 		iTween.MoveTo(shareContainer, iTween.Hash("y", 0, "islocal", true));
 		
-		iTween.MoveTo(composerContainer, iTween.Hash("y", 0 + 2000, "easetype", iTween.EaseType.easeInExpo, "islocal", true));
+		iTween.MoveTo(composerContainer, iTween.Hash("y", 2000, "easetype", iTween.EaseType.easeInExpo, "islocal", true));
 	}
 	
 	public void HideShareMenu()
 	{
-		iTween.MoveTo(shareContainer, iTween.Hash("y", 0 - 600, "islocal", true, "easetype", iTween.EaseType.easeInExpo));
+		iTween.MoveTo(shareContainer, iTween.Hash("y", -600, "islocal", true, "easetype", iTween.EaseType.easeInExpo));
 	}
 	
 	public void PublishPhotoFromComposer()
 	{
 		Debug.Log(shareText.text);
 		
-		iTween.MoveTo(composerContainer, iTween.Hash("y", 0 + 2000, "easetype", iTween.EaseType.easeInExpo, "islocal", true));
+		iTween.MoveTo(composerContainer, iTween.Hash("y", 2000, "easetype", iTween.EaseType.easeInExpo, "islocal", true));
 		HideShareMenu();
 		
 		// Any value other than "fb" goes to Twitter.
