@@ -37,14 +37,14 @@ public class PositionManager : MonoBehaviour {
     void Awake()
     {
         EtceteraAndroid.hideProgressDialog();
-        FileInfo t = null;
+        FileInfo fileInfo = null;
         TextReader reader = null;
         // A saved placement file in persistent storage takes priority; the bundled "scenejson"
         // resource is used only when none has been saved yet.
-        t = new FileInfo(Application.persistentDataPath + "/scenejson.txt");
-        if (t != null && t.Exists)
+        fileInfo = new FileInfo(Application.persistentDataPath + "/scenejson.txt");
+        if (fileInfo != null && fileInfo.Exists)
         {
-            reader = t.OpenText();
+            reader = fileInfo.OpenText();
             Debug.Log("File exists in: " + Application.persistentDataPath + "/scenejson.txt");
         }else{
             TextAsset textFile = (TextAsset)Resources.Load("scenejson", typeof(TextAsset));

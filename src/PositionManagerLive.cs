@@ -42,14 +42,14 @@ public class PositionManagerLive : MonoBehaviour {
         Input.gyro.enabled = true;
         // Capped at 30 frames per second.
         Application.targetFrameRate = 30;
-        FileInfo t = null;
+        FileInfo fileInfo = null;
         TextReader reader = null;
         // Same loading order as the placement screen: the saved file first, then the bundled
         // resource.
-        t = new FileInfo(Application.persistentDataPath + "/scenejson.txt");
-        if (t != null && t.Exists)
+        fileInfo = new FileInfo(Application.persistentDataPath + "/scenejson.txt");
+        if (fileInfo != null && fileInfo.Exists)
         {
-            reader = t.OpenText();
+            reader = fileInfo.OpenText();
             Debug.Log("File exists in: " + Application.persistentDataPath + "/scenejson.txt");
         }else{
             TextAsset textFile = (TextAsset)Resources.Load("scenejson", typeof(TextAsset));
